@@ -1,0 +1,41 @@
+using UnityEngine;
+using UI = UnityEngine.UI;
+
+public class TextHealthIndicator : MonoBehaviour
+{
+	#region Private Events
+	/// <summary>
+	/// Refreshes right away on enable so the bar is current before any change.
+	/// </summary>
+	private void OnEnable()
+	{
+		_humanoid.Changed += Humanoid_Damaged;
+		Humanoid_Damaged(_humanoid);
+	}
+
+	void Start()
+	{
+		_indicator.AdditionhUnit = 0f;
+	}
+
+	private void OnDisable()
+	{
+		_humanoid.Changed -= Humanoid_Damaged;
+	}
+	#endregion
+	#region Functions
+	void Humanoid_Damaged(Humanoid sender)
+	{
+		_indicator.HealthUnit = sender.HealthNormal;
+	}
+	#endregion
+	#region Private Variables
+
+	[SerializeField]
+	Humanoid _humanoid;
+
+	[SerializeField]
+	HealthBar _indicator;
+	
+	#endregion
+}
