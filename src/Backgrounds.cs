@@ -43,3 +43,10 @@ public class Backgrounds : MonoBehaviour
 	
 	#endregion
 }
+
+[System.Serializable]
+public class BGWaveLink
+{
+	public GameObject Background;
+	public int EndWaveNumber;
+}

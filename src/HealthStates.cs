@@ -68,3 +68,10 @@ public class HealthStates : MonoBehaviour
 	
 	#endregion
 }
+
+[System.Serializable]
+public class HealthSpriteIndication
+{
+	public float Health;
+	public Sprite SpriteIndication;
+}

@@ -62,3 +62,12 @@ public class SlideMenu : Menu
 		yield return base.Close(sender);
 	}
 }
+
+[System.Serializable]
+public class SlideGroup
+{
+	public RectTransform Object;
+	public Vector2 StartPos;
+	public Vector2 IdlePos;
+	public Vector2 ExitPos;
+}

@@ -223,3 +223,10 @@ public class ChestRewardConnection
 	public PlayerWeapon RewardWeapon;
 	public int RewardSouls;
 }
+
+public enum ChestRewards
+{
+	Nothing,
+	Weapon,
+	Souls
+}

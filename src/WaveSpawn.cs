@@ -181,3 +181,20 @@ public class WaveSpawn : MonoBehaviour
 	
 	#endregion
 }
+
+[System.Serializable]
+public class WaveSpawnWave
+{
+	public float MinDelay;
+	public float MaxDelay;
+	public int MaxSimultSpawning;
+	public int TotalSpawns;
+	public SpawnChance[] Enemies;
+}
+
+[System.Serializable]
+public class SpawnChance
+{
+	public float Chance;
+	public GameObject Prefab;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Anything that can take damage from a hit.
+/// </summary>
+public interface IDamageble
+{
+	void Damage(float damage);
+}
