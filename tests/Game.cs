@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -7,8 +9,9 @@ using Xunit;
 // Starts the example's program and reaches into its scenes.
 static class Game
 {
-	public static void Start(int level)
+	public static void Start(int level, bool firstRun = false)
 	{
+		typeof(MainMenuSelector).GetField("FIRST_RUN", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, firstRun);
 		Time.timeScale = 1f;
 		Input.button = false;
 		Input.touches = new Touch[0];
@@ -18,10 +21,30 @@ static class Game
 			Do("load 1", "wait 0.1");
 	}
 
-	public static void Do(params string[] commands)
+	// Runs the commands and gives what they printed.
+	public static string Do(params string[] commands)
 	{
-		foreach (string c in commands)
-			Program.Do(c);
+		return Output(() =>
+		{
+			foreach (string c in commands)
+				Program.Do(c);
+		});
+	}
+
+	public static string Output(System.Action action)
+	{
+		TextWriter was = System.Console.Out;
+		StringWriter text = new StringWriter();
+		System.Console.SetOut(text);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			System.Console.SetOut(was);
+		}
+		return text.ToString();
 	}
 
 	public static T Get<T>(string name)
@@ -33,9 +56,27 @@ static class Game
 	{
 		for (System.Type t = target.GetType(); ; t = t.BaseType)
 		{
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
 			if (f != null)
 				return (T)f.GetValue(target);
 		}
+	}
+
+	public static GameObject Prefab(int chance)
+	{
+		return Field<WaveSpawnWave[]>(Get<WaveSpawn>("WaveSpawn"), "_waves")[1].Enemies[chance].Prefab;
+	}
+
+	public static Humanoid Enemy(float x, float y)
+	{
+		GameObject enemy = Object.Instantiate(Prefab(0));
+		enemy.transform.position = new Vector3(x, y);
+		return enemy.GetComponent<Humanoid>();
+	}
+
+	// The living enemies of the waves.
+	public static Humanoid[] Enemies()
+	{
+		return Engine.Roots.Select(g => g.GetComponent<Humanoid>()).Where(h => h != null && h.name.EndsWith("(Clone)") && h.IsAlive).ToArray();
 	}
 }
