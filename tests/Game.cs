@@ -14,6 +14,7 @@ static class Game
 		typeof(MainMenuSelector).GetField("FIRST_RUN", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, firstRun);
 		Time.timeScale = 1f;
 		Input.button = false;
+		Input.mousePosition = Vector3.zero;
 		Input.touches = new Touch[0];
 		Random.InitState(7);
 		Program.Start();
