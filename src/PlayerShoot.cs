@@ -105,7 +105,7 @@ public class PlayerShoot : MonoBehaviour
 			// jitter near it.
 			if (((Vector2)rotation).magnitude > 100)
 			{
-				// The angle is shifted by the weapon offset, wrapped to -180-180 and clamped, so
+				// The angle is shifted by the weapon offset, wrapped to -180..180 and clamped, so
 				// aims either side of the horizontal turn the torso either way.
 				_torso.rotation = Quaternion.Euler(0, 0, Mathf.Clamp(Mathf.Repeat(Mathf.Atan2(((Vector2)rotation).y, ((Vector2)rotation).x) * Mathf.Rad2Deg + _rotationOffset + 180, 360) - 180, _minAngle, _maxAngle));
 			}
