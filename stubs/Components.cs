@@ -56,8 +56,9 @@ namespace UnityEngine
 	{
 		static HashSet<(int, int)> _ignored = new HashSet<(int, int)>();
 
-		public static void IgnoreLayerCollision(int layer1, int layer2) { _ignored.Add((System.Math.Min(layer1, layer2), System.Math.Max(layer1, layer2))); }
-		internal static bool Ignores(int layer1, int layer2) { return _ignored.Contains((System.Math.Min(layer1, layer2), System.Math.Max(layer1, layer2))); }
+		static (int, int) Pair(int layer1, int layer2) { return (System.Math.Min(layer1, layer2), System.Math.Max(layer1, layer2)); }
+		public static void IgnoreLayerCollision(int layer1, int layer2) { _ignored.Add(Pair(layer1, layer2)); }
+		internal static bool Ignores(int layer1, int layer2) { return _ignored.Contains(Pair(layer1, layer2)); }
 
 		// The nearest box on the ray, skipping layer 2 (Ignore Raycast).
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)

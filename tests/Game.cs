@@ -75,6 +75,11 @@ static class Game
 		return enemy.GetComponent<Humanoid>();
 	}
 
+	public static int Count(string name)
+	{
+		return Engine.Roots.Count(g => g.name == name);
+	}
+
 	// The living enemies of the waves.
 	public static Humanoid[] Enemies()
 	{

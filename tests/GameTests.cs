@@ -7,11 +7,6 @@ using Xunit;
 
 public class GameTests
 {
-	static int Count(string name)
-	{
-		return Engine.Roots.Count(g => g.name == name);
-	}
-
 	static void KillAll()
 	{
 		foreach (Humanoid enemy in Game.Enemies())
@@ -34,10 +29,10 @@ public class GameTests
 		Assert.Equal("", center.text);
 		Assert.False(GameManager.CURRENT.IsPaused);
 		Assert.Equal("1", Game.Get<Text>("WaveText").text);
-		Assert.Equal(2, Count("Zombie(Clone)"));
+		Assert.Equal(2, Game.Count("Zombie(Clone)"));
 		Assert.All(Game.Enemies(), e => Assert.InRange(e.transform.position.y, -250f, -50f));
 		Game.Do("wait 5");
-		Assert.Equal(3, Count("Zombie(Clone)"));
+		Assert.Equal(3, Game.Count("Zombie(Clone)"));
 	}
 
 	[Fact]
@@ -53,7 +48,7 @@ public class GameTests
 			batches.Add(Game.Enemies().Length);
 		}
 		Assert.Equal(new[] { 3, 6, 8, 8 }, batches);
-		Assert.InRange(Count("Zombie(Clone)"), 1, 7);
+		Assert.InRange(Game.Count("Zombie(Clone)"), 1, 7);
 	}
 
 	[Fact]
@@ -195,11 +190,11 @@ public class GameTests
 		Game.Do("send SoulSpend Repair_RemoveHour");
 		Assert.Equal("2", Game.Get<Text>("ShopSouls").text);
 		Assert.Equal(297f, ((RectTransform)Program.Find("Addition").transform).sizeDelta.x, 3);
-		Assert.True(Count("Zombie(Clone)") > 0);
+		Assert.True(Game.Count("Zombie(Clone)") > 0);
 		Game.Do("send Menus LoadMenu GUI", "wait 0.1");
 		Assert.Equal(198f, Game.Get<Humanoid>("Barricade").Health, 3);
 		Assert.Equal(2, ScoreManager.CURRENT.Souls);
-		Assert.Equal(0, Count("Zombie(Clone)"));
+		Assert.Equal(0, Game.Count("Zombie(Clone)"));
 	}
 
 	[Fact]

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using Spine.Unity;
 using UnityEngine;
 using Xunit;
@@ -96,7 +95,7 @@ public class PlayerTests
 			for (int i = 0; i < 4; i++)
 			{
 				Game.Do("release", "press", "wait 0.05");
-				Assert.Equal(weapon == Weapons.Shotgun ? 5 : 1, Engine.Roots.Count(g => g.name == "Bullet"));
+				Assert.Equal(weapon == Weapons.Shotgun ? 5 : 1, Game.Count("Bullet"));
 				Game.Do("wait 1.05");
 			}
 			float[] spread = shots.ConvertAll(s => Mathf.Repeat(s.transform.eulerAngles.x - aim + 180f, 360f) - 180f).ToArray();
