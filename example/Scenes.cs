@@ -70,7 +70,7 @@ public static class Scenes
 			new WaveSpawnWave { MinDelay = 1, MaxDelay = 2, MaxSimultSpawning = 3, TotalSpawns = 6, Enemies = new[] { new SpawnChance { Chance = 0.7f, Prefab = zombie }, new SpawnChance { Chance = 0.3f, Prefab = brute } } } });
 		Add<Backgrounds>(backgrounds, "_waves", spawn, "_backgrounds", new[] {
 			new BGWaveLink { Background = Add<SpriteRenderer>(Go("Background1", backgrounds), "sprite", Art("Background1", 1920, 1080)).gameObject, EndWaveNumber = 0 },
-			new BGWaveLink { Background = Add<SpriteRenderer>(Go("Background2", backgrounds), "sprite", Art("Background2", 1920, 1080)).gameObject, EndWaveNumber = 99 } });
+			new BGWaveLink { Background = Add<SpriteRenderer>(Go("Background2", backgrounds), "sprite", Art("Background2", 1920, 1080)).gameObject, EndWaveNumber = 1 } });
 
 		Transform barricade = Go("Barricade", null, 450, -150, 2);
 		Humanoid wall = Add<Humanoid>(barricade, "_maxHealth", 200, "_autoDestroyOnDeath", false);

@@ -14,8 +14,9 @@ public class Backgrounds : MonoBehaviour
 	void _waves_WaveFinished(WaveSpawn spawn)
 	{
 		// Moves on once the finished wave reaches the current background's last wave; the switch
-		// waits 5 seconds.
-		if (spawn.CurrentWave >= _backgrounds[_currentBackground].EndWaveNumber) {
+		// waits 5 seconds. The last background stays.
+		if (_currentBackground < _backgrounds.Length - 1 &&
+			spawn.CurrentWave >= _backgrounds[_currentBackground].EndWaveNumber) {
 			_currentBackground++;
 			Invoke("ChangeBackground", 5f);
 		}

@@ -33,7 +33,7 @@ public class EnemyController : MonoBehaviour
 			return;
 
 		Humanoid target = collider.GetComponent<Humanoid>();
-		if (target != null)
+		if (target != null && _target == null)
 		{
 			// The first hit lands after the start delay; later hits follow every attack interval.
 			_attackDelay = _attackStartDelay;

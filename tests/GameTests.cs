@@ -137,6 +137,18 @@ public class GameTests
 		Game.Do("wait 0.2");
 		Assert.Null(Program.Find("Background1"));
 		Assert.NotNull(Program.Find("Background2"));
+		// Waves 2 and 3 pass the last background's EndWaveNumber: it stays.
+		for (int wave = 2; wave <= 3; wave++)
+		{
+			Game.Do("send Menus LoadMenu GUI");
+			for (int i = 0; i < 20 && Program.Find("SoulSpend") == null; i++)
+			{
+				Game.Do("wait 1");
+				KillAll();
+			}
+			Game.Do("wait 5.1");
+			Assert.NotNull(Program.Find("Background2"));
+		}
 	}
 
 	static SoulSpendMenu Shop(int souls, float wallHealth)
