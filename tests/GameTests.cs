@@ -140,12 +140,13 @@ public class GameTests
 		// Waves 2 and 3 pass the last background's EndWaveNumber: it stays.
 		for (int wave = 2; wave <= 3; wave++)
 		{
-			Game.Do("send Menus LoadMenu GUI");
+			Game.Do("send Menus LoadMenu GUI", "wait 1.1");
 			for (int i = 0; i < 20 && Program.Find("SoulSpend") == null; i++)
 			{
 				Game.Do("wait 1");
 				KillAll();
 			}
+			Assert.NotNull(Program.Find("SoulSpend"));
 			Game.Do("wait 5.1");
 			Assert.NotNull(Program.Find("Background2"));
 		}
