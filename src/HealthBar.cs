@@ -16,7 +16,7 @@ public class HealthBar : MonoBehaviour
 		}
 	}
 	
-	public float AdditionhUnit
+	public float AdditionUnit
 	{
 		set
 		{

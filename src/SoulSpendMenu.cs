@@ -33,7 +33,7 @@ public class SoulSpendMenu : SlideMenu
 		_healthIndicator.HealthUnit = health;
 		// The green addition bar shows health after the pending repair; each soul put into repair
 		// adds 0.03 of full health, so 10 souls at 0.5 health preview 0.8.
-		_healthIndicator.AdditionhUnit = health + _repairIncreasement * _repairSouls;
+		_healthIndicator.AdditionUnit = health + _repairIncreasement * _repairSouls;
 	}
 
 	private void FillChest()

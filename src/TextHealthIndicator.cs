@@ -15,7 +15,7 @@ public class TextHealthIndicator : MonoBehaviour
 
 	void Start()
 	{
-		_indicator.AdditionhUnit = 0f;
+		_indicator.AdditionUnit = 0f;
 	}
 
 	private void OnDisable()
