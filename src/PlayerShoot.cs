@@ -116,22 +116,22 @@ public class PlayerShoot : MonoBehaviour
 			_shootDelay = _shootInterval;
 			_clip--;
 			
-			GameObject cb = (GameObject)Instantiate(_currentWeapon.BulletPrefab);
-			cb.transform.position = _bulletSpawn.position;
+			GameObject bullet = Instantiate(_currentWeapon.BulletPrefab);
+			bullet.transform.position = _bulletSpawn.position;
 			
-			Vector3 a = _bulletSpawn.eulerAngles;
+			Vector3 angles = _bulletSpawn.eulerAngles;
 			
 			if (_currentWeapon.Weapon != Weapons.Shotgun)
 			{
 				// Spread is up to 10 degrees at 0 accuracy and none at 100; shotguns skip it.
-				a.x = Mathf.Repeat(a.x + Random.Range(-1f, 1f) * (1f - _currentWeapon.Accuracy / 100f) * 10f, 360);
+				angles.x = Mathf.Repeat(angles.x + Random.Range(-1f, 1f) * (1f - _currentWeapon.Accuracy / 100f) * 10f, 360);
 			}
 			
-			cb.transform.eulerAngles = a;
+			bullet.transform.eulerAngles = angles;
 			
 			if (Shoot != null)
 			{
-				Shoot(this, cb);	
+				Shoot(this, bullet);	
 			}
 			
 			// Emptying the clip triggers reload; the clip refills only when ReloadedWeapon calls
