@@ -9,8 +9,8 @@ public class TextHealthIndicator : MonoBehaviour
 	/// </summary>
 	private void OnEnable()
 	{
-		_humanoid.Changed += Humanoid_Damaged;
-		Humanoid_Damaged(_humanoid);
+		_humanoid.Changed += Humanoid_Changed;
+		Humanoid_Changed(_humanoid);
 	}
 
 	void Start()
@@ -20,11 +20,11 @@ public class TextHealthIndicator : MonoBehaviour
 
 	private void OnDisable()
 	{
-		_humanoid.Changed -= Humanoid_Damaged;
+		_humanoid.Changed -= Humanoid_Changed;
 	}
 	#endregion
 	#region Functions
-	void Humanoid_Damaged(Humanoid sender)
+	void Humanoid_Changed(Humanoid sender)
 	{
 		_indicator.HealthUnit = sender.HealthNormal;
 	}
